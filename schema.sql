@@ -1,0 +1,3 @@
+CREATE TABLE IF NOT EXISTS language (LangID INT PRIMARY KEY, CultureString VARCHAR(20) NOT NULL);
+CREATE TABLE IF NOT EXISTS stockcount
+  (ShopID INT, CountType VARCHAR(10), CountDate DATE, MaterialCode VARCHAR(50), MaterialName VARCHAR(200), Quantity DOUBLE);
