@@ -47,7 +47,7 @@ namespace CrystalDecisions.CrystalReports.Engine
                 if (y < 30)
                 {
                     page = builder.AddPage(PageSize.A4, false);
-                    y = 565;
+                    y = page.PageSize.Height - 30;
                 }
                 page.AddText(line.ToString(), 6, new PdfPoint(20, y), font);
                 y -= 10;

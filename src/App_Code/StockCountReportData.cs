@@ -8,8 +8,9 @@ namespace InventoryStockCount
     {
         public DataSet GetDataSetReport(POSMySQL.POSControl.CDBUtil dbUtil, MySqlConnection conn, int shopIdFrom, int shopIdTo, string countType)
         {
+            DateTime now = DateTime.Now;
             string days = "";
-            for (int day = 1; day <= DateTime.DaysInMonth(DateTime.Now.Year, DateTime.Now.Month); day++)
+            for (int day = 1; day <= DateTime.DaysInMonth(now.Year, now.Month); day++)
             {
                 days += ", SUM(IF(DAY(CountDate) = " + day + ", Quantity, NULL)) AS Day" + day;
             }
@@ -19,7 +20,7 @@ namespace InventoryStockCount
             cmd.Parameters.AddWithValue("@shopIdFrom", shopIdFrom);
             cmd.Parameters.AddWithValue("@shopIdTo", shopIdTo);
             cmd.Parameters.AddWithValue("@countType", countType);
-            cmd.Parameters.AddWithValue("@month", DateTime.Now.ToString("yyyyMM"));
+            cmd.Parameters.AddWithValue("@month", now.ToString("yyyyMM"));
             DataSet ds = new DataSet();
             new MySqlDataAdapter(cmd).Fill(ds);
             return ds;
