@@ -70,7 +70,7 @@ public partial class Inventory_Report_CrStockCountDaily : System.Web.UI.Page
 
         // The shop id is passed twice, as both ends of the shop range, so only the one shop is
         // reported.
-        ds = stockCountReportData.GetDataSetReport((POSMySQL.POSControl.CDBUtil)dbUtil, conn, shopId, shopId, countType);
+        ds = stockCountReportData.GetDataSetReport(dbUtil, conn, shopId, shopId, countType);
 
         reportDocument = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
        
