@@ -66,11 +66,9 @@ public partial class Inventory_Report_CrStockCountDaily : System.Web.UI.Page
         stockCountReportData = new InventoryStockCount.StockCountReportData();
 
 
-        DataSet ds = new DataSet();
-
         // The shop id is passed twice, as both ends of the shop range, so only the one shop is
         // reported.
-        ds = stockCountReportData.GetDataSetReport(dbUtil, conn, shopId, shopId, countType);
+        DataSet ds = stockCountReportData.GetDataSetReport(dbUtil, conn, shopId, shopId, countType);
 
         reportDocument = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
        
