@@ -1,4 +1,4 @@
-// Stand-in for Crystal Reports (no registry serves it): writes the title and the table's rows into a PDF.
+// Stand-in for Crystal Reports: writes the title and the table's rows into a PDF.
 using System.Collections;
 using System.Data;
 using System.IO;
@@ -32,6 +32,8 @@ namespace CrystalDecisions.CrystalReports.Engine
         public void Load(string path) { if (!File.Exists(path)) throw new FileNotFoundException(path); }
 
         public void SetDataSource(DataSet dataSet) { table = dataSet.Tables[0]; }
+
+        public void Close() { table = null; }
 
         public void SetParameterValue(string name, object value) { parameters[name] = value; }
 

@@ -54,6 +54,7 @@ public partial class Inventory_Report_CrStockCountDaily : System.Web.UI.Page
         }
         catch
         {
+            throw;
         }
 
         #region Locale
@@ -107,5 +108,11 @@ public partial class Inventory_Report_CrStockCountDaily : System.Web.UI.Page
                // stockCountName from the request.
                reportDocument.ExportToHttpResponse(ExportFormatType.PortableDocFormat, this.Response, false, stockCountName);
                CrystalReportViewer1.ReportSource = reportDocument;
+    }
+
+    protected void Page_Unload(object sender, EventArgs e)
+    {
+        conn.Close();
+        reportDocument?.Close();
     }
 }
